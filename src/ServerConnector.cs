@@ -6,7 +6,12 @@ using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using UnityEngine;
 
-enum SERVER_REQUEST
+public enum PLATFORM { ANDROID, IPHONE };
+
+/// <summary>
+/// Kinds of request sent to the game server.
+/// </summary>
+public enum SERVER_REQUEST
 {
 	GET_CONNECTION_KEY,
 	GET_SESSION_KEY,
@@ -783,7 +788,7 @@ public class ServerConnector : MonoBehaviour
 	{
 		Uri uri = new Uri(url);
 
-		_httpWebRequest = new HttpWebRequest(uri);
+		_httpWebRequest = (HttpWebRequest)WebRequest.Create(uri);
 		_httpWebRequest.Method = "GET";
 
 		switch (serverRequest)

@@ -1,0 +1,290 @@
+// The host's scenes: what the engine's scene files hold, built in code. Scene 0 is "Entry",
+// 1 to 6 are "Room 0" to "Room 5". Missing art is a blank placeholder object.
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+	private static readonly Color StarComplete = new Color(1f, 0.85f, 0f);
+	private static readonly Color StarFailed = new Color(0.3f, 0.3f, 0.3f);
+
+	/// <summary>Registers every scene in build order; the server connector is pointed at serverUrl.</summary>
+	public static void Register(string serverUrl)
+	{
+		Engine.RegisterScene("Entry", () => BuildEntry(serverUrl));
+		for (int room = 0; room < 6; room++)
+		{
+			int number = room;
+			Engine.RegisterScene("Room " + number, () => BuildRoom(number));
+		}
+	}
+
+	/// <summary>Sets a serialized private field, as the inspector does.</summary>
+	public static void SetField(object target, string name, object value)
+	{
+		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	public static GameObject Make(string name, GameObject parent = null, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.SetActive(active);
+		return go;
+	}
+
+	public static T Make<T>(string name, GameObject parent = null, bool active = true) where T : Component
+	{
+		return Make(name, parent, active).AddComponent<T>();
+	}
+
+	private static Text MakeText(string name, GameObject parent, string text = "")
+	{
+		Text t = Make<Text>(name, parent);
+		t.text = text;
+		return t;
+	}
+
+	private static Button MakeButton(string name, GameObject parent)
+	{
+		Button button = Make<Button>(name, parent);
+		button.gameObject.AddComponent<Image>();
+		button.gameObject.AddComponent<Animator>();
+		return button;
+	}
+
+	/// <summary>
+	/// What the physics engine reports when the ninja meets target: the target gets the contact
+	/// with normal, the ninja gets it reversed.
+	/// </summary>
+	public static void Contact(GameObject target, Vector2 normal)
+	{
+		GameObject ninja = GameObject.FindGameObjectWithTag("Player");
+		target.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = ninja, rigidbody = ninja.GetComponent<Rigidbody2D>(), contacts = new[] { new ContactPoint2D { normal = normal } } });
+		if (target) ninja.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = target, rigidbody = target.GetComponent<Rigidbody2D>(), contacts = new[] { new ContactPoint2D { normal = normal * -1f } } });
+	}
+
+	/// <summary>The ninja touches target: it enters its trigger and meets it side on.</summary>
+	public static void Touch(GameObject target)
+	{
+		target.SendMessage("OnTriggerEnter2D", GameObject.FindGameObjectWithTag("Player").GetComponent<Collider2D>());
+		Contact(target, new Vector2(1f, 0f));
+	}
+
+	/// <summary>The ninja lands on target from above.</summary>
+	public static void Stomp(GameObject target)
+	{
+		Contact(target, new Vector2(0f, -1f));
+	}
+
+	private static void BuildEntry(string serverUrl)
+	{
+		Make<GameData>("GameData");
+		ServerConnector server = Make<ServerConnector>("ServerConnector");
+		SetField(server, "_serverUrl", serverUrl);
+		SetField(server, "_market", "GooglePlay");
+		Make<AdsController>("AdsController");
+		Make<PurchaseManager>("PurchaseManager");
+		Make<IapProcessor>("IapProcessor");
+
+		GameObject canvas = Make("Canvas Entry");
+		UserInterface_Entry ui = canvas.AddComponent<UserInterface_Entry>();
+		Entry entry = Make<Entry>("Entry");
+		entry.starCompleteColor = StarComplete;
+		entry.starFailedColor = StarFailed;
+		entry.userInterface_Entry = ui;
+
+		ui.rooms = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			Room_UI room = Make<Room_UI>("Room " + i, canvas, false);
+			room.roomNumber = i;
+			room.imageStar1 = Make<Image>("Star 1", room.gameObject);
+			room.imageStar2 = Make<Image>("Star 2", room.gameObject);
+			room.imageStar3 = Make<Image>("Star 3", room.gameObject);
+			room.buttonSelectRoom = MakeButton("Button Select", room.gameObject);
+			room.lockImage = Make("Lock", room.gameObject);
+			ui.rooms[i] = room.gameObject;
+		}
+		ui.buttonLeft = MakeButton("Button Left", canvas);
+		ui.buttonRight = MakeButton("Button Right", canvas);
+
+		ui.textCoins = MakeText("Coins", canvas);
+		ui.textRedCoins = MakeText("Red Coins", canvas);
+		ui.activatedJumpObjects = Make("Jump Activated", canvas);
+		ui.deactivatedJumpObjects = Make("Jump Not Activated", canvas);
+		ui.buttonJumpSkill = MakeButton("Button Jump Skill", ui.deactivatedJumpObjects);
+		ui.textSkillJumpCost = MakeText("Jump Cost", ui.deactivatedJumpObjects);
+		ui.activatedInvisibleObjects = Make("Invisible Activated", canvas);
+		ui.deactivatedInvisibleObjects = Make("Invisible Not Activated", canvas);
+		ui.buttonInvisibleSkill = MakeButton("Button Invisible Skill", ui.deactivatedInvisibleObjects);
+		ui.textSkillInvisibleCost = MakeText("Invisible Cost", ui.deactivatedInvisibleObjects);
+
+		ui.buttonFiftyCoins = MakeButton("Button Fifty Coins", canvas);
+		ui.buttonDailyCoins = MakeButton("Button Daily Coins", canvas);
+		ui.animatorDailyCoinsButton = ui.buttonDailyCoins.GetComponent<Animator>();
+		ui.textDailyCoins = MakeText("Daily Coins", ui.buttonDailyCoins.gameObject);
+		ui.buttonDailyRedCoins = MakeButton("Button Daily Red Coins", canvas);
+		ui.animatorDailyRedCoinsButton = ui.buttonDailyRedCoins.GetComponent<Animator>();
+		ui.textDailyRedCoins = MakeText("Daily Red Coins", ui.buttonDailyRedCoins.gameObject);
+		ui.dailyGifts = MakeText("Daily Gifts", canvas);
+
+		ui.buttonIap1 = MakeButton("Button Iap 1", canvas);
+		ui.buttonIap2 = MakeButton("Button Iap 2", canvas);
+		ui.buttonIap3 = MakeButton("Button Iap 3", canvas);
+		ui.imageBoughtIap1 = Make("Iap 1 Bought", canvas, false);
+		ui.imageBoughtIap2 = Make("Iap 2 Bought", canvas, false);
+		ui.imageBoughtIap3 = Make("Iap 3 Bought", canvas, false);
+		ui.panelBeginIap = Make("Panel Iap", canvas, false);
+		ui.panelLoadingIap = Make("Iap Loading", ui.panelBeginIap, false);
+		ui.panelCompleteIap = Make("Iap Complete", ui.panelBeginIap, false);
+		ui.panelFailedIap = Make("Iap Failed", ui.panelBeginIap, false);
+
+		ui.go_AudioMenu = Make("Audio Menu", canvas);
+		ui.go_AudioMenu.AddComponent<AudioSource>();
+		ui.buttonAudio = MakeButton("Button Audio", canvas);
+		ui.spriteAudioOn = new Sprite { name = "Audio On" };
+		ui.spriteAudioOff = new Sprite { name = "Audio Off" };
+		ui.imageIsFirstLaunch = Make("Image First Launch", canvas, false);
+		ui.canvasQuit = Make("Canvas Quit", null, false);
+
+		ui.watchVideo_Canvas = Make("Canvas Video", null, false);
+		ui.watchVideo_LoadingAward = Make("Video Loading", ui.watchVideo_Canvas);
+		ui.watchVideo_Complete = Make("Video Complete", ui.watchVideo_Canvas, false);
+		ui.watchVideo_Faild = Make("Video Failed", ui.watchVideo_Canvas, false);
+		ui.watchVideoAward_Info = Make("Video Award", ui.watchVideo_Complete, false);
+		ui.watchVideoDailyAward_Info = Make("Video Daily Award", ui.watchVideo_Complete, false);
+		ui.textRewardDaily = MakeText("Reward Daily", ui.watchVideoDailyAward_Info);
+		ui.redCoinsDailyAward_Info = Make("Red Coins Daily Award", ui.watchVideo_Complete, false);
+
+		WaitingForServer waiting = Make<WaitingForServer>("Canvas Waiting");
+		waiting.imageProgress = Make<Image>("Progress Bar", waiting.gameObject);
+		waiting.textProgress = MakeText("Progress", waiting.gameObject);
+
+		ServerTime time = Make<ServerTime>("Server Time", canvas);
+		time.textServerDate = MakeText("Server Date", time.gameObject);
+		time.textServerTime = MakeText("Server Clock", time.gameObject);
+	}
+
+	private static void BuildRoom(int number)
+	{
+		GameObject roomObject = Make("Room");
+		Room room = roomObject.AddComponent<Room>();
+		dynamic roomN = roomObject.AddComponent(typeof(Room).Assembly.GetType("Room" + number));
+
+		GameObject hud = Make("Canvas Game");
+		room.textLives = MakeText("Lives", hud);
+		room.textCurrentCoins = MakeText("Coins", hud);
+		room.textMaxCoins = MakeText("Max Coins", hud);
+		room.textCurrentRedCoins = MakeText("Red Coins", hud);
+		room.textMaxRedCoins = MakeText("Max Red Coins", hud);
+		room.audioSourceGame = Make<AudioSource>("Audio Game");
+		room.audioSourceWin = Make<AudioSource>("Audio Win", null, false);
+		roomN.audioGame = room.audioSourceGame.gameObject;
+		roomN.audioWin = room.audioSourceWin.gameObject;
+
+		GameObject controls = Make("Mobile Controls", hud);
+		room.mobileControls = controls;
+		Make<Touch_BTN_Arrows>("Arrows", controls);
+		MakeButton("Button Jump", controls);
+		ButtonSkillJump skillJump = MakeButton("Button Skill Jump", controls).gameObject.AddComponent<ButtonSkillJump>();
+		skillJump.leadTimeSec = 5;
+		skillJump.buttonSkillJumpBlock = MakeSkillBlock("Block Skill Jump", skillJump.gameObject, 5);
+		room.buttonSkillJump = skillJump.gameObject;
+		ButtonSkillInvisible skillInvisible = MakeButton("Button Skill Invisible", controls).gameObject.AddComponent<ButtonSkillInvisible>();
+		skillInvisible.leadTimeSec = 5;
+		skillInvisible.buttonSkillInvisibleBlock = MakeSkillBlock("Block Skill Invisible", skillInvisible.gameObject, 5);
+		room.buttonSkillInvisible = skillInvisible.gameObject;
+
+		UserInterface_Room1 ui = Make<UserInterface_Room1>("UI");
+		ui.canvasPause = Make("Canvas Pause", null, false);
+		roomN.receivingCanvas = Make<CanvasWaitForAward>("Canvas Receiving", null, false).gameObject;
+		roomN.failedReceivingCanvas = Make("Canvas Failed Receiving", null, false);
+		roomN.doubleCanvas = Make("Canvas Double", null, false);
+		roomN.failedDoubleCanvas = Make("Canvas Failed Double", null, false);
+
+		CanvasComplete complete = Make<CanvasComplete>("Canvas Complete", null, false);
+		complete.completeStarColor = StarComplete;
+		complete.failedStarColor = StarFailed;
+		complete.completeTextColor = new Color(1f, 1f, 1f);
+		complete.failedTextColor = StarFailed;
+		complete.star2 = Make<Image>("Star 2", complete.gameObject);
+		complete.star3 = Make<Image>("Star 3", complete.gameObject);
+		complete.text2 = MakeText("Star 2 Text", complete.gameObject, "Less Than 3 Deaths");
+		complete.text3 = MakeText("Star 3 Text", complete.gameObject);
+		complete.textCoins = MakeText("Award Coins", complete.gameObject);
+		complete.textRedCoins = MakeText("Award Red Coins", complete.gameObject);
+		complete.buttonDoubleReward = MakeButton("Button Double Reward", complete.gameObject);
+		complete.animatorDoubleReward = complete.buttonDoubleReward.GetComponent<Animator>();
+		roomN.canvasComplete = complete.gameObject;
+
+		CanvasLoose lose = Make<CanvasLoose>("Canvas Lose", null, false);
+		lose.textWatchVideo = MakeText("Watch Video", lose.gameObject);
+		lose.pauseCanvas = ui.canvasPause;
+		room.canvasLoose = lose.gameObject;
+
+		GameObject ninja = Make("Ninja");
+		ninja.tag = "Player";
+		ninja.AddComponent<Rigidbody2D>();
+		ninja.AddComponent<Collider2D>();
+		ninja.AddComponent<NinjaMovementScript>();
+
+		for (int i = 1; i <= 2; i++)
+		{
+			Coin coin = Make<Coin>("Coin " + i);
+			coin.sprite = Make("Sprite", coin.gameObject);
+			coin.particle = coin.gameObject.AddComponent<ParticleSystem>();
+		}
+		RedCoin redCoin = Make<RedCoin>("Red Coin");
+		redCoin.sprite = Make("Sprite", redCoin.gameObject);
+		redCoin.particle = redCoin.gameObject.AddComponent<ParticleSystem>();
+		Live live = Make<Live>("Live");
+		live.sprite = Make("Sprite", live.gameObject);
+		live.particle = live.gameObject.AddComponent<ParticleSystem>();
+		GameObject fire = Make("Fire");
+		fire.AddComponent<Fire>();
+
+		if (number == 0)
+		{
+			for (int i = 1; i <= 3; i++)
+			{
+				FinalTutorialEnemy enemy = MakeEnemy<FinalTutorialEnemy>("Enemy " + i, i);
+				enemy.speed = 1f;
+				enemy.AnimatorController = enemy.gameObject.AddComponent<Animator>();
+				enemy.MySpriteOBJ = Make("Sprite", enemy.gameObject);
+				enemy.ParticleTrail = enemy.gameObject.AddComponent<ParticleSystem>();
+			}
+		}
+		else if (number == 3)
+		{
+			roomN.fires = new[] { fire };
+			MakeEnemy<Enemy_FlyingABoss3>("Enemy 1", 1).speed = 1f;
+		}
+		else
+		{
+			for (int i = 1; i <= (number == 2 ? 6 : 5); i++)
+			{
+				MakeEnemy<Enemy_FlyingA>("Enemy " + i, i).speed = 1f;
+			}
+		}
+	}
+
+	private static GameObject MakeSkillBlock(string name, GameObject button, int leadTimeSec)
+	{
+		ButtonBlockSkill block = Make<ButtonBlockSkill>(name, button, false);
+		block.leadTimeSec = leadTimeSec;
+		block.reloadingTimeSec = 10;
+		block.image = block.gameObject.AddComponent<Image>();
+		block.buttonSkill = button.GetComponent<Button>();
+		return block.gameObject;
+	}
+
+	private static T MakeEnemy<T>(string name, int index) where T : Component
+	{
+		T enemy = Make<T>(name);
+		enemy.gameObject.AddComponent<Rigidbody2D>();
+		enemy.transform.position = new Vector3(12f + 4f * index, 2f, 0f);
+		return enemy;
+	}
+}
