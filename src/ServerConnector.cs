@@ -37,7 +37,7 @@ public class ServerConnector : MonoBehaviour
 	[SerializeField] private string _serverController = "melvazo-analytics";
 	[SerializeField] private string _market;
 
-	private string _serverUrl = "https://game-server.example";
+	[SerializeField] private string _serverUrl = "https://game-server.example";
 	private HttpWebRequest _httpWebRequest;
 
 	private bool _isAllowStartRepeatingFunctions;

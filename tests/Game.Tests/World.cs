@@ -49,6 +49,26 @@ public static class World
 		Engine.Frame();
 	}
 
+	/// <summary>
+	/// The stand-in server on a free loopback port, and the "Entry" scene loaded from it until the
+	/// waiting screen has gone.
+	/// </summary>
+	public static GameServer StartEntry()
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		GameServer server = new GameServer(port);
+		server.Start();
+		Start(server.Url);
+		SceneManager.LoadScene("Entry");
+		Engine.Frame();
+		GameObject waiting = Find("Canvas Waiting");
+		RunUntil(() => !waiting.activeSelf);
+		return server;
+	}
+
 	/// <summary>Runs frames until the condition holds, for at most the given real seconds.</summary>
 	public static void RunUntil(Func<bool> condition, double seconds = 10)
 	{
