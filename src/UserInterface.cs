@@ -12,7 +12,7 @@ public abstract class UserInterface : MonoBehaviour
         _Localize();
     }
     
-    private void Update()
+    protected void Update()
     {
         // Отслеживание нажатия кнопки Back на Android
         if ( Input.GetKeyUp(KeyCode.Escape ) )

@@ -115,7 +115,9 @@ public class UserInterface_Entry : UserInterface {
 	/// Server callbacks below only raise flags. Each handler runs on the next frame, clears its own
 	/// flag first so it runs once, and then rereads PlayerData.
 	/// </summary>
-	void Update(){
+	new void Update(){
+		// Unity calls only this most derived Update, so the base's Escape check is run from here.
+		base.Update ();
 		_WatchVideoComplete ();
 		_WatchVideoFaild ();
 		_ActivateJumpComplete ();

@@ -98,13 +98,13 @@ public static class Scenes
 		ui.rooms = new GameObject[6];
 		for (int i = 0; i < 6; i++)
 		{
-			Room_UI room = Make<Room_UI>("Room " + i, canvas, false);
+			Room_UI room = Make<Room_UI>("Panel Room " + i, canvas, false);
 			room.roomNumber = i;
 			room.imageStar1 = Make<Image>("Star 1", room.gameObject);
 			room.imageStar2 = Make<Image>("Star 2", room.gameObject);
 			room.imageStar3 = Make<Image>("Star 3", room.gameObject);
 			room.buttonSelectRoom = MakeButton("Button Select", room.gameObject);
-			room.lockImage = Make("Lock", room.gameObject);
+			room.lockImage = Make("Panel Locked", room.gameObject);
 			ui.rooms[i] = room.gameObject;
 		}
 		ui.buttonLeft = MakeButton("Button Left", canvas);
@@ -112,12 +112,12 @@ public static class Scenes
 
 		ui.textCoins = MakeText("Coins", canvas);
 		ui.textRedCoins = MakeText("Red Coins", canvas);
-		ui.activatedJumpObjects = Make("Jump Activated", canvas);
-		ui.deactivatedJumpObjects = Make("Jump Not Activated", canvas);
+		ui.activatedJumpObjects = Make("Panel Jump Activated", canvas);
+		ui.deactivatedJumpObjects = Make("Panel Jump Not Activated", canvas);
 		ui.buttonJumpSkill = MakeButton("Button Jump Skill", ui.deactivatedJumpObjects);
 		ui.textSkillJumpCost = MakeText("Jump Cost", ui.deactivatedJumpObjects);
-		ui.activatedInvisibleObjects = Make("Invisible Activated", canvas);
-		ui.deactivatedInvisibleObjects = Make("Invisible Not Activated", canvas);
+		ui.activatedInvisibleObjects = Make("Panel Invisible Activated", canvas);
+		ui.deactivatedInvisibleObjects = Make("Panel Invisible Not Activated", canvas);
 		ui.buttonInvisibleSkill = MakeButton("Button Invisible Skill", ui.deactivatedInvisibleObjects);
 		ui.textSkillInvisibleCost = MakeText("Invisible Cost", ui.deactivatedInvisibleObjects);
 
@@ -133,30 +133,30 @@ public static class Scenes
 		ui.buttonIap1 = MakeButton("Button Iap 1", canvas);
 		ui.buttonIap2 = MakeButton("Button Iap 2", canvas);
 		ui.buttonIap3 = MakeButton("Button Iap 3", canvas);
-		ui.imageBoughtIap1 = Make("Iap 1 Bought", canvas, false);
-		ui.imageBoughtIap2 = Make("Iap 2 Bought", canvas, false);
-		ui.imageBoughtIap3 = Make("Iap 3 Bought", canvas, false);
+		ui.imageBoughtIap1 = Make("Panel Iap 1 Bought", canvas, false);
+		ui.imageBoughtIap2 = Make("Panel Iap 2 Bought", canvas, false);
+		ui.imageBoughtIap3 = Make("Panel Iap 3 Bought", canvas, false);
 		ui.panelBeginIap = Make("Panel Iap", canvas, false);
-		ui.panelLoadingIap = Make("Iap Loading", ui.panelBeginIap, false);
-		ui.panelCompleteIap = Make("Iap Complete", ui.panelBeginIap, false);
-		ui.panelFailedIap = Make("Iap Failed", ui.panelBeginIap, false);
+		ui.panelLoadingIap = Make("Panel Iap Loading", ui.panelBeginIap, false);
+		ui.panelCompleteIap = Make("Panel Iap Complete", ui.panelBeginIap, false);
+		ui.panelFailedIap = Make("Panel Iap Failed", ui.panelBeginIap, false);
 
-		ui.go_AudioMenu = Make("Audio Menu", canvas);
+		ui.go_AudioMenu = Make("Panel Audio Menu", canvas);
 		ui.go_AudioMenu.AddComponent<AudioSource>();
 		ui.buttonAudio = MakeButton("Button Audio", canvas);
 		ui.spriteAudioOn = new Sprite { name = "Audio On" };
 		ui.spriteAudioOff = new Sprite { name = "Audio Off" };
-		ui.imageIsFirstLaunch = Make("Image First Launch", canvas, false);
+		ui.imageIsFirstLaunch = Make("Panel First Launch", canvas, false);
 		ui.canvasQuit = Make("Canvas Quit", null, false);
 
 		ui.watchVideo_Canvas = Make("Canvas Video", null, false);
-		ui.watchVideo_LoadingAward = Make("Video Loading", ui.watchVideo_Canvas);
-		ui.watchVideo_Complete = Make("Video Complete", ui.watchVideo_Canvas, false);
-		ui.watchVideo_Faild = Make("Video Failed", ui.watchVideo_Canvas, false);
-		ui.watchVideoAward_Info = Make("Video Award", ui.watchVideo_Complete, false);
-		ui.watchVideoDailyAward_Info = Make("Video Daily Award", ui.watchVideo_Complete, false);
+		ui.watchVideo_LoadingAward = Make("Panel Video Loading", ui.watchVideo_Canvas);
+		ui.watchVideo_Complete = Make("Panel Video Complete", ui.watchVideo_Canvas, false);
+		ui.watchVideo_Faild = Make("Panel Video Failed", ui.watchVideo_Canvas, false);
+		ui.watchVideoAward_Info = Make("Panel Video Award", ui.watchVideo_Complete, false);
+		ui.watchVideoDailyAward_Info = Make("Panel Video Daily Award", ui.watchVideo_Complete, false);
 		ui.textRewardDaily = MakeText("Reward Daily", ui.watchVideoDailyAward_Info);
-		ui.redCoinsDailyAward_Info = Make("Red Coins Daily Award", ui.watchVideo_Complete, false);
+		ui.redCoinsDailyAward_Info = Make("Panel Red Coins Daily Award", ui.watchVideo_Complete, false);
 
 		WaitingForServer waiting = Make<WaitingForServer>("Canvas Waiting");
 		waiting.imageProgress = Make<Image>("Progress Bar", waiting.gameObject);

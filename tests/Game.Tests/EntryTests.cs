@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -30,11 +31,10 @@ public class EntryTests
 			Assert.Equal("100", Text("Daily Coins"));
 			Assert.Equal(DateTime.UtcNow.ToString("dd.MM.yyyy"), Text("Server Date"));
 
-			Assert.False(World.Find("Room 0").GetComponent<Room_UI>().lockImage.activeSelf);
+			Assert.False(World.Find("Panel Room 0").GetComponent<Room_UI>().lockImage.activeSelf);
 			Ui.Action_Right();
-			Room_UI room1 = World.Find<Room_UI>("Room 1");
+			Room_UI room1 = World.Find<Room_UI>("Panel Room 1");
 			Assert.True(room1.lockImage.activeSelf);
-			Assert.False(room1.buttonSelectRoom.interactable);
 		}
 	}
 
@@ -43,8 +43,8 @@ public class EntryTests
 	{
 		using (World.StartEntry())
 		{
-			GameObject complete = World.Find("Video Complete");
-			GameObject failed = World.Find("Video Failed");
+			GameObject complete = World.Find("Panel Video Complete");
+			GameObject failed = World.Find("Panel Video Failed");
 			for (int coins = 150; coins <= 250; coins += 50)
 			{
 				Ui.Action_WatchVideo();
@@ -63,7 +63,7 @@ public class EntryTests
 	{
 		using (World.StartEntry())
 		{
-			GameObject complete = World.Find("Video Complete");
+			GameObject complete = World.Find("Panel Video Complete");
 			Button dailyButton = World.Find<Button>("Button Daily Coins");
 			int coins = 100;
 			foreach (int gift in new[] { 100, 150, 200 })
@@ -97,10 +97,10 @@ public class EntryTests
 			Ui.Action_WatchVideo();
 			World.RunUntil(() => jump.interactable);
 			Ui.Action_ActivateJump();
-			GameObject activated = World.Find("Jump Activated");
+			GameObject activated = World.Find("Panel Jump Activated");
 			World.RunUntil(() => activated.activeSelf);
 			Assert.Equal("0", Text("Coins"));
-			Assert.False(World.Find("Jump Not Activated").activeSelf);
+			Assert.False(World.Find("Panel Jump Not Activated").activeSelf);
 			Assert.Equal("1", ServerConnector.This.PlayerData["is skill 1"]);
 		}
 	}
@@ -119,17 +119,74 @@ public class EntryTests
 
 			Store.MarkPaid("iap_2");
 			store.BuyNonConsumable("iap_2");
-			GameObject complete = World.Find("Iap Complete");
+			GameObject complete = World.Find("Panel Iap Complete");
 			World.RunUntil(() => complete.activeSelf);
 			Assert.Equal("1", ServerConnector.This.PlayerData["is iap 2"]);
-			Assert.True(World.Find("Iap 2 Bought").activeSelf);
+			Assert.True(World.Find("Panel Iap 2 Bought").activeSelf);
 			Assert.False(World.Find<Button>("Button Iap 2").interactable);
 
 			Store.MarkPaid("iap_1");
 			store.BuyNonConsumable("iap_1");
-			Assert.False(World.Find("Iap Loading").activeSelf);
+			Assert.False(World.Find("Panel Iap Loading").activeSelf);
 			Engine.Run(0.5f);
 			Assert.Equal("0", ServerConnector.This.PlayerData["is iap 1"]);
+		}
+	}
+
+	[Fact]
+	public void J2_ChooseARoom()
+	{
+		using (World.StartEntry())
+		{
+			Button left = World.Find<Button>("Button Left");
+			Button right = World.Find<Button>("Button Right");
+			Assert.False(left.interactable);
+			Assert.True(right.interactable);
+
+			Ui.Action_Left();
+			Assert.True(World.Find("Panel Room 5").activeSelf);
+			Assert.False(right.interactable);
+			Assert.True(left.interactable);
+			Ui.Action_Right();
+			Assert.False(World.Find("Panel Room 1").activeSelf);
+			Assert.False(left.interactable);
+
+			Ui.Action_Right();
+			Assert.False(World.Find<Room_UI>("Panel Room 1").buttonSelectRoom.interactable);
+			Assert.True(World.Find<Room_UI>("Panel Room 0").buttonSelectRoom.interactable);
+			Ui.Action_Select();
+			Assert.Equal(1, GameData.This.SelectedRoom);
+			Engine.Frame();
+			Assert.Equal("Room 1", SceneManager.GetActiveScene().name);
+			Assert.True(Room1.This != null);
+		}
+	}
+
+	[Fact]
+	public void J7_SoundAndQuit()
+	{
+		using (World.StartEntry())
+		{
+			GameObject audioMenu = World.Find("Panel Audio Menu");
+			Button audio = World.Find<Button>("Button Audio");
+			Ui.Action_Sound();
+			Assert.False(GameData.This.IsAudio);
+			Assert.False(audioMenu.activeSelf);
+			Assert.Same(Ui.spriteAudioOff, audio.image.sprite);
+			Ui.Action_Sound();
+			Assert.True(GameData.This.IsAudio);
+			Assert.True(audioMenu.activeSelf);
+			Assert.Same(Ui.spriteAudioOn, audio.image.sprite);
+
+			GameObject quit = World.Find("Canvas Quit");
+			Engine.ReleaseKey(KeyCode.Escape);
+			Engine.Frame();
+			Assert.True(quit.activeSelf);
+			Ui.Action_NoQuit();
+			Assert.False(quit.activeSelf);
+			Assert.False(Engine.QuitRequested);
+			Ui.Action_YesQuit();
+			Assert.True(Engine.QuitRequested);
 		}
 	}
 }
