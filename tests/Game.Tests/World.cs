@@ -69,6 +69,25 @@ public static class World
 		return server;
 	}
 
+	/// <summary>
+	/// An object of the room that the host's builder leaves out, set up before it wakes, as a scene
+	/// file would.
+	/// </summary>
+	public static T Place<T>(string name, Action<T> setup = null) where T : Component
+	{
+		GameObject go = Scenes.Make(name, null, false);
+		T component = go.AddComponent<T>();
+		setup?.Invoke(component);
+		go.SetActive(true);
+		return component;
+	}
+
+	/// <summary>What physics reports when another body hits target.</summary>
+	public static void Hit(Component target, GameObject other)
+	{
+		target.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = other });
+	}
+
 	/// <summary>Runs frames until the condition holds, for at most the given real seconds.</summary>
 	public static void RunUntil(Func<bool> condition, double seconds = 10)
 	{
