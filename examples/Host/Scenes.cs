@@ -21,7 +21,7 @@ public static class Scenes
 	}
 
 	/// <summary>Sets a serialized private field, as the inspector does.</summary>
-	public static void SetField(object target, string name, object value)
+	private static void SetField(object target, string name, object value)
 	{
 		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}

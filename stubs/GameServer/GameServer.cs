@@ -105,7 +105,7 @@ public class GameServer : IDisposable
 	}
 
 	/// <summary>The answer to one request, from the device's record and the request's values.</summary>
-	public string Answer(string request, string body)
+	private string Answer(string request, string body)
 	{
 		if (request == "get-connection-key")
 		{

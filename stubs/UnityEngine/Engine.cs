@@ -32,7 +32,7 @@ namespace UnityEngine
 		internal static int activeScene = -1;
 		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
-		public static bool IsLoading { get; private set; }
+		internal static bool IsLoading { get; private set; }
 
 		/// <summary>HOST: set by Application.Quit.</summary>
 		public static bool QuitRequested { get; internal set; }

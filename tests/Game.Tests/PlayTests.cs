@@ -18,7 +18,7 @@ public class PlayTests
 			Scenes.Touch(World.Find("Fire"));
 		}
 		Assert.Equal("1", World.Find<Text>("Lives").text);
-		Assert.Equal(Vector3.zero, ninja.transform.position);
+		Assert.Equal(new Vector3(0f, 0f, 0f), ninja.transform.position);
 		Assert.False(lose.activeSelf);
 
 		Scenes.Touch(World.Find("Fire"));
@@ -146,13 +146,13 @@ public class PlayTests
 		WaitForPlayer wait = World.Place<WaitForPlayer>("Wait For Player", w => w.mp = moving);
 		TriggerFlyingPlatform stop = World.Place<TriggerFlyingPlatform>("Trigger Flying Platform", t => t.movingPlatform = moving);
 		Engine.Run(0.5f);
-		Assert.Equal(Vector3.zero, moving.transform.position);
+		Assert.Equal(new Vector3(0f, 0f, 0f), moving.transform.position);
 		Scenes.Touch(wait.gameObject);
 		Engine.Run(1f);
 		Assert.True(moving.transform.position.x > 1.5f && moving.transform.position.x < 10f);
 		Scenes.Touch(stop.gameObject);
 		Assert.False(moving.enabled);
-		Assert.Equal(Vector3.zero, moving.transform.position);
+		Assert.Equal(new Vector3(0f, 0f, 0f), moving.transform.position);
 
 		GameObject prefabs = Scenes.Make("Prefabs", null, false);
 		Enemy_FlyingARestarted prefab = Scenes.Make<Enemy_FlyingARestarted>("Enemy Restarted", prefabs);
