@@ -149,7 +149,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static GameObject Root(GameObject go)
+		internal static GameObject Root(GameObject go)
 		{
 			while (go.transform.parent != null) go = go.transform.parent.gameObject;
 			return go;
@@ -184,13 +184,6 @@ namespace UnityEngine
 			c._awoken = true;
 			Call(c, "Awake", null);
 			if (c is Behaviour b && b._enabled && c.gameObject.activeInHierarchy && !c._destroyed) Call(c, "OnEnable", null);
-		}
-
-		internal static void WakeTree(GameObject go)
-		{
-			if (!go.activeInHierarchy || IsLoading) return;
-			foreach (Component c in go._components.ToArray()) Wake(c);
-			foreach (GameObject child in _objects.Where(g => g.transform.parent == go.transform).ToArray()) WakeTree(child);
 		}
 
 		internal static void ActivationChanged(GameObject go, bool active)

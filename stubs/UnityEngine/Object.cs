@@ -48,9 +48,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			while (go.transform.parent != null) go = go.transform.parent.gameObject;
-			go._keepOnLoad = true;
+			Engine.Root(target as GameObject ?? ((Component)target).gameObject)._keepOnLoad = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
@@ -68,7 +66,7 @@ namespace UnityEngine
 			GameObject copy = ((GameObject)(Object)original).Clone();
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			Engine.WakeTree(copy);
+			if (copy.activeInHierarchy) foreach (Component c in copy._components.ToArray()) Engine.Wake(c);
 			return (T)(Object)copy;
 		}
 	}
