@@ -4,7 +4,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -90,43 +89,63 @@ public static class Program
 				if (words[0] == "touch") Scenes.Touch(target);
 				else Scenes.Stomp(target);
 				return null;
+			case "press":
+				return Press(argument);
 		}
-		return Press(words[0], argument);
+		return "Not understood: write press, key, touch, stomp or wait.";
 	}
 
-	/// <summary>A button press: Component.Method [argument] on the active component of that type.</summary>
-	private static string Press(string target, string argument)
+	/// <summary>The event system's click: the active button of that name, only when it is interactable.</summary>
+	private static string Press(string name)
 	{
-		string[] parts = target.Split('.');
-		if (parts.Length != 2) return "Not understood: write Component.Method [argument], key, touch, stomp or wait.";
-		MonoBehaviour component = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == parts[0]);
-		if (component == null) return "No active " + parts[0] + " on the screen.";
-		MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
-		if (method == null) return parts[0] + " has no public " + parts[1] + (argument == null ? " without" : " with one") + " argument.";
+		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.gameObject.name == name);
+		if (button == null) return "No active button named '" + name + "'.";
+		if (!button.interactable) return "'" + name + "' is not interactable.";
+		GameObject cover = CoveredBy(button.gameObject);
+		if (cover != null) return "'" + name + "' is covered by '" + cover.name + "'.";
 		try
 		{
-			object[] values = argument == null ? null : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-			method.Invoke(component, values);
+			button.onClick.Invoke();
 		}
-		catch (FormatException)
+		catch (Exception e)
 		{
-			return "'" + argument + "' is not a " + method.GetParameters()[0].ParameterType.Name + ".";
-		}
-		catch (TargetInvocationException e)
-		{
-			return parts[1] + " failed: " + e.InnerException.Message;
+			return name + " failed: " + e.Message;
 		}
 		return null;
 	}
 
-	/// <summary>Each active canvas or panel by name, and each active text as name: text.</summary>
+	/// <summary>
+	/// What is drawn over go and takes its taps: an active canvas, or a panel with a background image,
+	/// made after go or one of its parents under the same parent.
+	/// </summary>
+	private static GameObject CoveredBy(GameObject go)
+	{
+		GameObject[] objects = Engine.Objects.ToArray();
+		for (Transform part = go.transform; part != null; part = part.parent)
+		{
+			GameObject cover = objects.Skip(Array.IndexOf(objects, part.gameObject) + 1).FirstOrDefault(g => g.transform.parent == part.parent && g.activeInHierarchy
+				&& (g.name.StartsWith("Canvas") || g.name.StartsWith("Panel") && g.GetComponent<Image>() != null));
+			if (cover != null) return cover;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Each active canvas or panel by name, each active text as name: text, each active button in
+	/// angle brackets with its sprite (marked when not interactable or covered), each active star as
+	/// lit or not.
+	/// </summary>
 	private static void PrintScreen()
 	{
 		Console.WriteLine("== " + SceneManager.GetActiveScene().name + " ==");
 		foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
 		{
 			Text text = go.GetComponent<Text>();
+			Button button = go.GetComponent<Button>();
+			Image image = go.GetComponent<Image>();
 			if (text != null) Console.WriteLine("  " + go.name + ": " + text.text);
+			else if (button != null) Console.WriteLine("  <" + go.name + ">" + (image.sprite == null ? "" : " " + image.sprite.name) + (button.interactable ? "" : " not interactable") + (CoveredBy(go) == null ? "" : " covered"));
+			else if (image != null && go.name.StartsWith("Star")) Console.WriteLine("  " + go.name + ": " + (image.color.Equals(Scenes.StarComplete) ? "lit" : "not lit"));
 			else if (go.name.StartsWith("Canvas") || go.name.StartsWith("Panel")) Console.WriteLine("[" + go.name + "]");
 		}
 	}

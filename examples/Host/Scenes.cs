@@ -1,12 +1,14 @@
 // The host's scenes: what the engine's scene files hold, built in code. Scene 0 is "Entry",
-// 1 to 6 are "Room 0" to "Room 5". Missing art is a blank placeholder object.
+// 1 to 6 are "Room 0" to "Room 5". Missing art is a blank placeholder object. A canvas, or a panel
+// with a background Image, is drawn over what was made before it under the same parent.
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class Scenes
 {
-	private static readonly Color StarComplete = new Color(1f, 0.85f, 0f);
+	public static readonly Color StarComplete = new Color(1f, 0.85f, 0f);
 	private static readonly Color StarFailed = new Color(0.3f, 0.3f, 0.3f);
 
 	/// <summary>Registers every scene in build order; the server connector is pointed at serverUrl.</summary>
@@ -46,9 +48,11 @@ public static class Scenes
 		return t;
 	}
 
-	private static Button MakeButton(string name, GameObject parent)
+	/// <summary>A button with the listeners that the scene file gives its onClick.</summary>
+	private static Button MakeButton(string name, GameObject parent, params UnityAction[] listeners)
 	{
 		Button button = Make<Button>(name, parent);
+		foreach (UnityAction listener in listeners) button.onClick.AddListener(listener);
 		button.gameObject.AddComponent<Image>();
 		button.gameObject.AddComponent<Animator>();
 		return button;
@@ -85,7 +89,7 @@ public static class Scenes
 		SetField(server, "_serverUrl", serverUrl);
 		SetField(server, "_market", "GooglePlay");
 		Make<AdsController>("AdsController");
-		Make<PurchaseManager>("PurchaseManager");
+		PurchaseManager purchases = Make<PurchaseManager>("PurchaseManager");
 		Make<IapProcessor>("IapProcessor");
 
 		GameObject canvas = Make("Canvas Entry");
@@ -100,56 +104,63 @@ public static class Scenes
 		{
 			Room_UI room = Make<Room_UI>("Panel Room " + i, canvas, false);
 			room.roomNumber = i;
+			room.gameObject.AddComponent<Image>();
 			room.imageStar1 = Make<Image>("Star 1", room.gameObject);
 			room.imageStar2 = Make<Image>("Star 2", room.gameObject);
 			room.imageStar3 = Make<Image>("Star 3", room.gameObject);
-			room.buttonSelectRoom = MakeButton("Button Select", room.gameObject);
+			room.buttonSelectRoom = MakeButton("Button Select Room " + i, room.gameObject, ui.Action_Select);
 			room.lockImage = Make("Panel Locked", room.gameObject);
 			ui.rooms[i] = room.gameObject;
 		}
-		ui.buttonLeft = MakeButton("Button Left", canvas);
-		ui.buttonRight = MakeButton("Button Right", canvas);
+		ui.buttonLeft = MakeButton("Button Left", canvas, ui.Action_Left);
+		ui.buttonRight = MakeButton("Button Right", canvas, ui.Action_Right);
 
 		ui.textCoins = MakeText("Coins", canvas);
 		ui.textRedCoins = MakeText("Red Coins", canvas);
 		ui.activatedJumpObjects = Make("Panel Jump Activated", canvas);
 		ui.deactivatedJumpObjects = Make("Panel Jump Not Activated", canvas);
-		ui.buttonJumpSkill = MakeButton("Button Jump Skill", ui.deactivatedJumpObjects);
+		ui.buttonJumpSkill = MakeButton("Button Jump Skill", ui.deactivatedJumpObjects, ui.Action_ActivateJump);
 		ui.textSkillJumpCost = MakeText("Jump Cost", ui.deactivatedJumpObjects);
 		ui.activatedInvisibleObjects = Make("Panel Invisible Activated", canvas);
 		ui.deactivatedInvisibleObjects = Make("Panel Invisible Not Activated", canvas);
-		ui.buttonInvisibleSkill = MakeButton("Button Invisible Skill", ui.deactivatedInvisibleObjects);
+		ui.buttonInvisibleSkill = MakeButton("Button Invisible Skill", ui.deactivatedInvisibleObjects, ui.Action_ActivateInvisible);
 		ui.textSkillInvisibleCost = MakeText("Invisible Cost", ui.deactivatedInvisibleObjects);
 
-		ui.buttonFiftyCoins = MakeButton("Button Fifty Coins", canvas);
-		ui.buttonDailyCoins = MakeButton("Button Daily Coins", canvas);
+		ui.buttonFiftyCoins = MakeButton("Button Fifty Coins", canvas, ui.Action_WatchVideo);
+		ui.buttonDailyCoins = MakeButton("Button Daily Coins", canvas, ui.Action_WatchVideoDaily);
 		ui.animatorDailyCoinsButton = ui.buttonDailyCoins.GetComponent<Animator>();
 		ui.textDailyCoins = MakeText("Daily Coins", ui.buttonDailyCoins.gameObject);
-		ui.buttonDailyRedCoins = MakeButton("Button Daily Red Coins", canvas);
+		ui.buttonDailyRedCoins = MakeButton("Button Daily Red Coins", canvas, ui.Action_RedCoinsDaily);
 		ui.animatorDailyRedCoinsButton = ui.buttonDailyRedCoins.GetComponent<Animator>();
 		ui.textDailyRedCoins = MakeText("Daily Red Coins", ui.buttonDailyRedCoins.gameObject);
 		ui.dailyGifts = MakeText("Daily Gifts", canvas);
 
-		ui.buttonIap1 = MakeButton("Button Iap 1", canvas);
-		ui.buttonIap2 = MakeButton("Button Iap 2", canvas);
-		ui.buttonIap3 = MakeButton("Button Iap 3", canvas);
+		ui.buttonIap1 = MakeButton("Button Iap 1", canvas, () => purchases.BuyNonConsumable("iap_1"));
+		ui.buttonIap2 = MakeButton("Button Iap 2", canvas, () => purchases.BuyNonConsumable("iap_2"));
+		ui.buttonIap3 = MakeButton("Button Iap 3", canvas, () => purchases.BuyNonConsumable("iap_3"));
 		ui.imageBoughtIap1 = Make("Panel Iap 1 Bought", canvas, false);
 		ui.imageBoughtIap2 = Make("Panel Iap 2 Bought", canvas, false);
 		ui.imageBoughtIap3 = Make("Panel Iap 3 Bought", canvas, false);
 		ui.panelBeginIap = Make("Panel Iap", canvas, false);
+		ui.panelBeginIap.AddComponent<Image>();
 		ui.panelLoadingIap = Make("Panel Iap Loading", ui.panelBeginIap, false);
 		ui.panelCompleteIap = Make("Panel Iap Complete", ui.panelBeginIap, false);
 		ui.panelFailedIap = Make("Panel Iap Failed", ui.panelBeginIap, false);
+		MakeButton("Button Iap Ok", ui.panelBeginIap, () => ui.panelBeginIap.SetActive(false));
 
 		ui.go_AudioMenu = Make("Panel Audio Menu", canvas);
 		ui.go_AudioMenu.AddComponent<AudioSource>();
-		ui.buttonAudio = MakeButton("Button Audio", canvas);
+		ui.buttonAudio = MakeButton("Button Audio", canvas, ui.Action_Sound);
 		ui.spriteAudioOn = new Sprite { name = "Audio On" };
 		ui.spriteAudioOff = new Sprite { name = "Audio Off" };
 		ui.imageIsFirstLaunch = Make("Panel First Launch", canvas, false);
+		MakeButton("Button First Launch Ok", ui.imageIsFirstLaunch, () => ui.imageIsFirstLaunch.SetActive(false));
 		ui.canvasQuit = Make("Canvas Quit", null, false);
+		MakeButton("Button Yes Quit", ui.canvasQuit, ui.Action_YesQuit);
+		MakeButton("Button No Quit", ui.canvasQuit, ui.Action_NoQuit);
 
 		ui.watchVideo_Canvas = Make("Canvas Video", null, false);
+		MakeButton("Button Video Ok", ui.watchVideo_Canvas, ui.Action_WatchVideoOk);
 		ui.watchVideo_LoadingAward = Make("Panel Video Loading", ui.watchVideo_Canvas);
 		ui.watchVideo_Complete = Make("Panel Video Complete", ui.watchVideo_Canvas, false);
 		ui.watchVideo_Faild = Make("Panel Video Failed", ui.watchVideo_Canvas, false);
@@ -187,23 +198,26 @@ public static class Scenes
 		GameObject controls = Make("Mobile Controls", hud);
 		room.mobileControls = controls;
 		Make<Touch_BTN_Arrows>("Arrows", controls);
-		MakeButton("Button Jump", controls);
+		Button jump = MakeButton("Button Jump", controls);
 		ButtonSkillJump skillJump = MakeButton("Button Skill Jump", controls).gameObject.AddComponent<ButtonSkillJump>();
+		skillJump.GetComponent<Button>().onClick.AddListener(skillJump.OnClick);
 		skillJump.leadTimeSec = 5;
 		skillJump.buttonSkillJumpBlock = MakeSkillBlock("Block Skill Jump", skillJump.gameObject, 5);
 		room.buttonSkillJump = skillJump.gameObject;
 		ButtonSkillInvisible skillInvisible = MakeButton("Button Skill Invisible", controls).gameObject.AddComponent<ButtonSkillInvisible>();
+		skillInvisible.GetComponent<Button>().onClick.AddListener(skillInvisible.OnClick);
 		skillInvisible.leadTimeSec = 5;
 		skillInvisible.buttonSkillInvisibleBlock = MakeSkillBlock("Block Skill Invisible", skillInvisible.gameObject, 5);
 		room.buttonSkillInvisible = skillInvisible.gameObject;
 
 		UserInterface_Room1 ui = Make<UserInterface_Room1>("UI");
+		jump.onClick.AddListener(ui.Action_JumpOn);
+		jump.onClick.AddListener(ui.Action_JumpOff);
+		MakeButton("Button Pause", hud, ui.Action_Pause);
 		ui.canvasPause = Make("Canvas Pause", null, false);
-		roomN.receivingCanvas = Make<CanvasWaitForAward>("Canvas Receiving", null, false).gameObject;
-		roomN.failedReceivingCanvas = Make("Canvas Failed Receiving", null, false);
-		roomN.doubleCanvas = Make("Canvas Double", null, false);
-		roomN.failedDoubleCanvas = Make("Canvas Failed Double", null, false);
-
+		MakeButton("Button Pause Continue", ui.canvasPause, ui.Action_Continue);
+		MakeButton("Button Pause Restart", ui.canvasPause, ui.Action_Restart);
+		MakeButton("Button Pause Home", ui.canvasPause, ui.Action_Home);
 		CanvasComplete complete = Make<CanvasComplete>("Canvas Complete", null, false);
 		complete.completeStarColor = StarComplete;
 		complete.failedStarColor = StarFailed;
@@ -215,12 +229,28 @@ public static class Scenes
 		complete.text3 = MakeText("Star 3 Text", complete.gameObject);
 		complete.textCoins = MakeText("Award Coins", complete.gameObject);
 		complete.textRedCoins = MakeText("Award Red Coins", complete.gameObject);
-		complete.buttonDoubleReward = MakeButton("Button Double Reward", complete.gameObject);
+		complete.buttonDoubleReward = MakeButton("Button Double Reward", complete.gameObject, ui.Action_DoubleReward);
+		MakeButton("Button Complete Next", complete.gameObject, complete.Action_Next);
+		MakeButton("Button Complete Home", complete.gameObject, complete.Action_Home);
+		MakeButton("Button Complete Restart", complete.gameObject, complete.Action_Restart);
 		complete.animatorDoubleReward = complete.buttonDoubleReward.GetComponent<Animator>();
 		roomN.canvasComplete = complete.gameObject;
 
+		GameObject receiving = Make<CanvasWaitForAward>("Canvas Receiving", null, false).gameObject;
+		GameObject failedReceiving = Make("Canvas Failed Receiving", null, false);
+		MakeButton("Button Try Again", failedReceiving, () => receiving.SetActive(false), () => failedReceiving.SetActive(false), () => roomN.OpenReceivingCanvas());
+		roomN.receivingCanvas = receiving;
+		roomN.failedReceivingCanvas = failedReceiving;
+		roomN.doubleCanvas = Make("Canvas Double", null, false);
+		GameObject failedDouble = Make("Canvas Failed Double", null, false);
+		MakeButton("Button Ask Again", failedDouble, ui.Action_DoubleReward);
+		roomN.failedDoubleCanvas = failedDouble;
+
 		CanvasLoose lose = Make<CanvasLoose>("Canvas Lose", null, false);
 		lose.textWatchVideo = MakeText("Watch Video", lose.gameObject);
+		MakeButton("Button Lose Watch Video", lose.gameObject, lose.Action_WatchVideo);
+		MakeButton("Button Lose Home", lose.gameObject, lose.Action_Home);
+		MakeButton("Button Lose Restart", lose.gameObject, lose.Action_Restart);
 		lose.pauseCanvas = ui.canvasPause;
 		room.canvasLoose = lose.gameObject;
 

@@ -1,4 +1,13 @@
-// Stand-in for Unity's UI: Text, Image and Button as plain components.
+// Stand-in for Unity's UI: Text, Image and Button as plain components. A button's onClick holds the
+// listeners that the scene gives it; the host presses it, as the event system would.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+}
+
 namespace UnityEngine.UI
 {
 	public class Text : Behaviour
@@ -18,6 +27,22 @@ namespace UnityEngine.UI
 	public class Button : Behaviour
 	{
 		public bool interactable = true;
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+		public class ButtonClickedEvent
+		{
+			private readonly List<UnityAction> _listeners = new List<UnityAction>();
+
+			public void AddListener(UnityAction call)
+			{
+				_listeners.Add(call);
+			}
+
+			public void Invoke()
+			{
+				foreach (UnityAction call in _listeners) call();
+			}
+		}
 
 		/// <summary>The button's graphic: the Image on its object.</summary>
 		public Image image
