@@ -1,5 +1,6 @@
 // The host: does the engine's part. It registers the game's scenes, loads "Entry" and runs frames in
-// real time; typed lines on standard input play it, as touches and physics would.
+// real time; typed lines on standard input play it, as touches and physics would. PlayerPrefs are
+// kept in playerprefs.txt in the directory it is started from, as a phone keeps them.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -18,6 +19,7 @@ public static class Program
 			Console.Error.WriteLine("usage: dotnet run --project examples/Host -- <server url>");
 			return 2;
 		}
+		Engine.KeepPlayerPrefsIn("playerprefs.txt");
 		Scenes.Register(args[0]);
 		SceneManager.LoadScene("Entry");
 

@@ -49,7 +49,14 @@ namespace UnityEngine
 			keysUp.Add(key);
 		}
 
-		/// <summary>HOST: every object, scene, invoke, pref and setting gone; time scale 1.</summary>
+		/// <summary>HOST: PlayerPrefs are read from this file when first used and written to it at each set.</summary>
+		public static void KeepPlayerPrefsIn(string file)
+		{
+			PlayerPrefs.file = file;
+			PlayerPrefs.loaded = false;
+		}
+
+		/// <summary>HOST: every object, scene, invoke, pref and setting gone, prefs in memory; time scale 1.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in _objects) MarkDestroyed(go);
@@ -59,6 +66,7 @@ namespace UnityEngine
 			_scenes.Clear();
 			keysUp.Clear();
 			PlayerPrefs.prefs.Clear();
+			PlayerPrefs.file = null;
 			_pendingScene = -1;
 			activeScene = -1;
 			_scaledTime = 0;

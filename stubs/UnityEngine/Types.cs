@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -257,19 +258,39 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Kept in memory for the host's run.</summary>
+	/// <summary>
+	/// Kept in the file that the host names, one key=value a line, as the device keeps them between
+	/// launches: read when first used, written again at each set. With no file, in memory only.
+	/// </summary>
 	public static class PlayerPrefs
 	{
 		internal static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
+		internal static string file;
+		internal static bool loaded;
+
+		private static void _Load()
+		{
+			if (loaded) return;
+			loaded = true;
+			if (file == null || !File.Exists(file)) return;
+			foreach (string line in File.ReadAllLines(file))
+			{
+				int split = line.LastIndexOf('=');
+				if (split > 0) prefs[line.Substring(0, split)] = int.Parse(line.Substring(split + 1), CultureInfo.InvariantCulture);
+			}
+		}
 
 		public static int GetInt(string key, int defaultValue)
 		{
+			_Load();
 			return prefs.TryGetValue(key, out int value) ? value : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)
 		{
+			_Load();
 			prefs[key] = value;
+			if (file != null) File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value.ToString(CultureInfo.InvariantCulture)));
 		}
 	}
 
