@@ -97,7 +97,7 @@ public static class Program
 		return "Not understood: write press, key, touch, stomp or wait.";
 	}
 
-	/// <summary>The event system's click: the active button of that name, only when it is interactable.</summary>
+	/// <summary>The event system's click: the active button of that name, only when it is interactable and not covered.</summary>
 	private static string Press(string name)
 	{
 		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.gameObject.name == name);
