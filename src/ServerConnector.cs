@@ -783,6 +783,26 @@ public class ServerConnector : MonoBehaviour
 		Debug.Log("Failed Minute Notify");
 	}
 
+	private void _FailedGetLevelAward()
+	{
+		if (Room0.This != null) Room0.This.API_GetLevelCoinsFailed();
+		else if (Room1.This != null) Room1.This.API_GetLevelCoinsFailed();
+		else if (Room2.This != null) Room2.This.API_GetLevelCoinsFailed();
+		else if (Room3.This != null) Room3.This.API_GetLevelCoinsFailed();
+		else if (Room4.This != null) Room4.This.API_GetLevelCoinsFailed();
+		else if (Room5.This != null) Room5.This.API_GetLevelCoinsFailed();
+	}
+
+	private void _FailedDoubleLevelAward()
+	{
+		if (Room0.This != null) Room0.This.API_DoubleLevelCoinsFailed();
+		else if (Room1.This != null) Room1.This.API_DoubleLevelCoinsFailed();
+		else if (Room2.This != null) Room2.This.API_DoubleLevelCoinsFailed();
+		else if (Room3.This != null) Room3.This.API_DoubleLevelCoinsFailed();
+		else if (Room4.This != null) Room4.This.API_DoubleLevelCoinsFailed();
+		else if (Room5.This != null) Room5.This.API_DoubleLevelCoinsFailed();
+	}
+
 
 	private void _GetRequest_Begin(string url, SERVER_REQUEST serverRequest)
 	{
@@ -794,7 +814,7 @@ public class ServerConnector : MonoBehaviour
 		switch (serverRequest)
 		{
 			case SERVER_REQUEST.GET_CONNECTION_KEY:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetConnectionKey, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetConnectionKey, _httpWebRequest);
 				break;
 		}
 	}
@@ -825,207 +845,334 @@ public class ServerConnector : MonoBehaviour
 		switch (serverRequest)
 		{
 			case SERVER_REQUEST.MINUTE_NOTIFY:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_MinuteNotify, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_MinuteNotify, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.GET_SESSION_KEY:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetSessionKey, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetSessionKey, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.DAILY_UPDATE:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_DailyUpdate, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_DailyUpdate, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.GET_PLAYER_DATA:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetPlayerDate, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetPlayerDate, _httpWebRequest);
 				break;
 
 			case SERVER_REQUEST.WATCH_VIDEO:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_WatchVideo, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_WatchVideo, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.WATCH_VIDEO_DAILY:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_WatchVideoDaily, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_WatchVideoDaily, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.RED_COINS_DAILY:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_RedCoinsDaily, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_RedCoinsDaily, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.GET_LEVEL_AWARD:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetLevelAward, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetLevelAward, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.DOUBLE_LEVEL_AWARD:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_DoubleLevelAward, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_DoubleLevelAward, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.ACTIVATE_JUMP:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_ActivateJump, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_ActivateJump, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.ACTIVATE_INVISIBLE:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_ActivateInvisible, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_ActivateInvisible, _httpWebRequest);
 				break;
 			
 			case SERVER_REQUEST.IAP:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_Iap, null);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_Iap, _httpWebRequest);
 				break;
 		}
 	}
 
 	private void _PostRequest_End_GetConnectionKey(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_connectionKey = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedGetConnectionKey();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_connectionKey = stream.ReadToEnd();
+		}
 
 		_CompleteGetConnectionKey();
 	}
 
 	private void _PostRequest_End_GetSessionKey(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_sessionKey = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedGetSessionKey();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_sessionKey = stream.ReadToEnd();
+		}
 
 		_CompleteGetSessionKey();
 	}
 
 	private void _PostRequest_End_DailyUpdate(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_dailyUpdateResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedDailyUpdate();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_dailyUpdateResult = stream.ReadToEnd();
+		}
 
 		_CompleteDailyUpdate();
 	}
 
 	private void _PostRequest_End_GetPlayerDate(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_playerDataString = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedGetPlayerData();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_playerDataString = stream.ReadToEnd();
+		}
 
 		_CompleteGetPlayerData();
 	}
 
 	private void _PostRequest_End_MinuteNotify(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_timeString = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedMinuteNotify();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_timeString = stream.ReadToEnd();
+		}
 
 		_CompleteMinuteNotify();
 	}
 
 	private void _PostRequest_End_WatchVideo(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_watchVideoResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			Entry.This.userInterface_Entry.API_WatchVideoFaild();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_watchVideoResult = stream.ReadToEnd();
+		}
 
 		_CompleteWatchVideo();
 	}
 
 	private void _PostRequest_End_WatchVideoDaily(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_watchVideoDailyResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			Entry.This.userInterface_Entry.API_WatchVideoDailyFaild();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_watchVideoDailyResult = stream.ReadToEnd();
+		}
 
 		_CompleteWatchVideoDaily();
 	}
 
 	private void _PostRequest_End_RedCoinsDaily(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_redCoinsDailyResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			Entry.This.userInterface_Entry.API_RedCoinsDailyFaild();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_redCoinsDailyResult = stream.ReadToEnd();
+		}
 
 		_CompleteRedCoinsDaily();
 	}
 
 	private void _PostRequest_End_GetLevelAward(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_getLevelAwardResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedGetLevelAward();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_getLevelAwardResult = stream.ReadToEnd();
+		}
 
 		_CompleteGetLevelAward();
 	}
 
 	private void _PostRequest_End_DoubleLevelAward(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_doubleLevelAwardResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			_FailedDoubleLevelAward();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_doubleLevelAwardResult = stream.ReadToEnd();
+		}
 
 		_CompleteDoubleLevelAward();
 	}
 
 	private void _PostRequest_End_ActivateJump(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_activateJumpResult = stream.ReadToEnd();
+		httpWebRequest.EndGetResponse(result);
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_activateJumpResult = stream.ReadToEnd();
+		}
 
 		_CompleteActivateJump();
 	}
 
 	private void _PostRequest_End_ActivateInvisible(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_activateInvisibleResult = stream.ReadToEnd();
+		httpWebRequest.EndGetResponse(result);
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_activateInvisibleResult = stream.ReadToEnd();
+		}
 
 		_CompleteActivateInvisible();
 	}
 
 	private void _PostRequest_End_Iap(IAsyncResult result)
 	{
-		_httpWebRequest.EndGetResponse(result);
+		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
-		HttpWebResponse httpWebResponse = (HttpWebResponse)_httpWebRequest.GetResponse();
-		
-		StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream());
-		_iapResult = stream.ReadToEnd();
+		try
+		{
+			httpWebRequest.EndGetResponse(result);
+		}
+		catch (WebException)
+		{
+			Entry.This.userInterface_Entry.API_IapFailed();
+			return;
+		}
+
+		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
+		{
+			_iapResult = stream.ReadToEnd();
+		}
 
 		_CompleteIap();
 	}
