@@ -14,9 +14,8 @@ public class WaitingForServer : MonoBehaviour
 
 	void Update() 
 	{
-		// Skips redrawing while the server step is unchanged, except at step 5, which is handled
-		// every frame.
-		if((_currentLoadingStep == ServerConnector.This.loadingDataStep) && (_currentLoadingStep != 5)) return;
+		// Skips redrawing while the server step is unchanged, so step 5 schedules the completion once.
+		if(_currentLoadingStep == ServerConnector.This.loadingDataStep) return;
 
 		switch(ServerConnector.This.loadingDataStep)
 		{

@@ -153,6 +153,7 @@ public static class Scenes
 		ui.buttonAudio = MakeButton("Button Audio", canvas, ui.Action_Sound);
 		ui.spriteAudioOn = new Sprite { name = "Audio On" };
 		ui.spriteAudioOff = new Sprite { name = "Audio Off" };
+		ui.buttonAudio.image.sprite = ui.spriteAudioOn;
 		ui.imageIsFirstLaunch = Make("Panel First Launch", canvas, false);
 		MakeButton("Button First Launch Ok", ui.imageIsFirstLaunch, () => ui.imageIsFirstLaunch.SetActive(false));
 		ui.canvasQuit = Make("Canvas Quit", null, false);
