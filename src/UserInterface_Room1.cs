@@ -63,6 +63,7 @@ public class UserInterface_Room1 : UserInterface
 	
 	public void Action_Continue()
 	{
+		CancelInvoke("_TimeOff");
 		Time.timeScale = 1;
 		canvasPause.SetActive(false);
 	}
