@@ -100,7 +100,7 @@ public class Boss3Weigh : MonoBehaviour
 			float x = Random.Range(-0.1f, 0.1f);
 			float y = Random.Range(-0.1f, 0.1f);
 			// An offset of up to ±0.1 is added each frame on top of the last one, so the camera
-			// drifts instead of returning to a fixed point.
+			// drifts until _CancelShaking puts it back where the shake began.
 			cameraTransform.position = new Vector3(cameraTransform.position.x + x, cameraTransform.position.y + y, cameraTransform.position.z);	
 		}
 	}
@@ -108,6 +108,7 @@ public class Boss3Weigh : MonoBehaviour
 	private void _CancelShaking()
 	{
 		_isShaking = false;
+		cameraTransform.position = _defaultPosition;
 		// Rebind returns the animator to its default pose before it is disabled.
 		_animator.Rebind();
 		_animator.enabled = false;
