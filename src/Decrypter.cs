@@ -12,7 +12,7 @@ public class Decrypter
         SHA256 hashFunc = SHA256.Create();
 
         aesAlg.Mode = CipherMode.CBC;
-        aesAlg.Key = hashFunc.ComputeHash(Encoding.ASCII.GetBytes(key), 0, 32);
+        aesAlg.Key = hashFunc.ComputeHash(Encoding.ASCII.GetBytes(key), 0, Math.Min(key.Length, 32));
         aesAlg.IV = new byte[0x10];
 
         MemoryStream msDecrypt = new MemoryStream();
