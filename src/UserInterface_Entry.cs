@@ -528,7 +528,7 @@ public class UserInterface_Entry : UserInterface {
 		// A stored room past the end of the array falls back to the last room. A room count of 0
 		// would leave _currentRoom at -1.
 		if (GameData.This.SelectedRoom >= rooms.Length) {
-			GameData.This.SelectedRoom = rooms.Length;
+			GameData.This.SelectedRoom = rooms.Length - 1;
 			_currentRoom = rooms.Length - 1;
 		} else {
 			_currentRoom = GameData.This.SelectedRoom;
