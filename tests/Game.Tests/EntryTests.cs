@@ -30,6 +30,10 @@ public class EntryTests
 			Assert.Equal("30", Text("Invisible Cost"));
 			Assert.Equal("100", Text("Daily Coins"));
 			Assert.Equal(DateTime.UtcNow.ToString("dd.MM.yyyy"), Text("Server Date"));
+			// A first launch shows its panel with the audio menu hidden.
+			Engine.Run(0.5f);
+			Assert.True(World.Find("Panel First Launch").activeSelf);
+			Assert.False(World.Find("Panel Audio Menu").activeSelf);
 
 			Assert.False(World.Find("Panel Room 0").GetComponent<Room_UI>().lockImage.activeSelf);
 			Ui.Action_Right();
@@ -41,13 +45,15 @@ public class EntryTests
 	[Fact]
 	public void J3_VideoFor50Coins()
 	{
-		using (World.StartEntry())
+		using (GameServer server = World.StartEntry())
 		{
 			GameObject complete = World.Find("Panel Video Complete");
 			GameObject failed = World.Find("Panel Video Failed");
 			for (int coins = 150; coins <= 250; coins += 50)
 			{
 				Ui.Action_WatchVideo();
+				// The minute timer fires while the video's request is pending.
+				ServerConnector.This.SendMessage("_NinuteNotify");
 				World.RunUntil(() => complete.activeSelf);
 				Assert.Equal(coins.ToString(), Text("Coins"));
 			}
@@ -55,6 +61,12 @@ public class EntryTests
 			World.RunUntil(() => failed.activeSelf);
 			Assert.False(complete.activeSelf);
 			Assert.Equal("250", Text("Coins"));
+
+			// With the server gone, the request's failure shows as a failed video.
+			server.Dispose();
+			Ui.Action_WatchVideo();
+			Assert.False(failed.activeSelf);
+			World.RunUntil(() => failed.activeSelf);
 		}
 	}
 

@@ -61,6 +61,12 @@ public class PlayTests
 		Assert.False(pause.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 
+		// Continued before the freeze: time keeps running.
+		ui.Action_Pause();
+		ui.Action_Continue();
+		Engine.Run(1f);
+		Assert.Equal(1f, Time.timeScale);
+
 		Engine.ReleaseKey(KeyCode.Escape);
 		Engine.Frame();
 		Assert.True(pause.activeSelf);
@@ -221,6 +227,7 @@ public class PlayTests
 			Assert.False(groups[i].activeSelf);
 			Engine.Run(1.05f);
 			Assert.True(groups[i].activeSelf);
+			Assert.Equal(new Vector3(0f, 0f, 0f), weigh.cameraTransform.position);
 		}
 		weigh.API_ShakeWorld();
 		Assert.Equal(10f, enemy.speed);
