@@ -165,7 +165,7 @@ public class ServerConnector : MonoBehaviour
 	{
 		if (!_isAllowStartRepeatingFunctions) return;
 
-		_StartRepetedFunctions();
+		_StartRepeatingFunctions();
 		_isAllowStartRepeatingFunctions = false;
 	}
 
@@ -206,12 +206,12 @@ public class ServerConnector : MonoBehaviour
 		return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
 	}
 
-	private void _StartRepetedFunctions()
+	private void _StartRepeatingFunctions()
 	{
-		InvokeRepeating("_NinuteNotify", 60.0f, 60.0f);
+		InvokeRepeating("_MinuteNotify", 60.0f, 60.0f);
 	}
 
-	private void _NinuteNotify()
+	private void _MinuteNotify()
 	{
 		_MinuteNotifyWrapper();
 	}
@@ -857,7 +857,7 @@ public class ServerConnector : MonoBehaviour
 				break;
 			
 			case SERVER_REQUEST.GET_PLAYER_DATA:
-				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetPlayerDate, _httpWebRequest);
+				_httpWebRequest.BeginGetResponse(_PostRequest_End_GetPlayerData, _httpWebRequest);
 				break;
 
 			case SERVER_REQUEST.WATCH_VIDEO:
@@ -963,7 +963,7 @@ public class ServerConnector : MonoBehaviour
 		_CompleteDailyUpdate();
 	}
 
-	private void _PostRequest_End_GetPlayerDate(IAsyncResult result)
+	private void _PostRequest_End_GetPlayerData(IAsyncResult result)
 	{
 		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 

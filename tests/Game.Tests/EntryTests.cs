@@ -53,7 +53,7 @@ public class EntryTests
 			{
 				Ui.Action_WatchVideo();
 				// The minute timer fires while the video's request is pending.
-				ServerConnector.This.SendMessage("_NinuteNotify");
+				ServerConnector.This.SendMessage("_MinuteNotify");
 				World.RunUntil(() => complete.activeSelf);
 				Assert.Equal(coins.ToString(), Text("Coins"));
 			}
