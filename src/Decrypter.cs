@@ -31,9 +31,9 @@ public class Decrypter
 
         using(msDecrypt)
         {
-            byte[] plaintTextData = msDecrypt.ToArray();
+            byte[] plainTextData = msDecrypt.ToArray();
 
-            plainTextString = Encoding.ASCII.GetString(plaintTextData, 0, plaintTextData.Length);
+            plainTextString = Encoding.ASCII.GetString(plainTextData, 0, plainTextData.Length);
         }
 
         return plainTextString;
