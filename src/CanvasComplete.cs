@@ -47,37 +47,37 @@ public class CanvasComplete : MonoBehaviour
 
 		// One star is always given, plus one each for star 2 and star 3; for example, only star 3
 		// earned gives 2.
-		int i = 1;
+		int starCount = 1;
 		if(_isStar2)
-			i++;
+			starCount++;
 		if(_isStar3)
-			i++;
+			starCount++;
 		// Which room is loaded is found from the first non-null Room*.This singleton; the stored
 		// stars only ever go up.
 		if(Room0.This != null)
 		{
-			if(GameData.This.Room0Stars < i)
-				GameData.This.Room0Stars = i;
+			if(GameData.This.Room0Stars < starCount)
+				GameData.This.Room0Stars = starCount;
 		}else if(Room1.This != null)
 		{
-			if(GameData.This.Room1Stars < i)
-				GameData.This.Room1Stars = i;
+			if(GameData.This.Room1Stars < starCount)
+				GameData.This.Room1Stars = starCount;
 		}else if(Room2.This != null)
 		{
-			if(GameData.This.Room2Stars < i)
-			GameData.This.Room2Stars = i;
+			if(GameData.This.Room2Stars < starCount)
+			GameData.This.Room2Stars = starCount;
 		}else if(Room3.This != null)
 		{
-			if(GameData.This.Room3Stars < i)
-			GameData.This.Room3Stars = i;
+			if(GameData.This.Room3Stars < starCount)
+			GameData.This.Room3Stars = starCount;
 		}else if(Room4.This != null)
 		{
-			if(GameData.This.Room4Stars < i)
-			GameData.This.Room4Stars = i;
+			if(GameData.This.Room4Stars < starCount)
+			GameData.This.Room4Stars = starCount;
 		}else if(Room5.This != null)
 		{
-			if(GameData.This.Room5Stars < i)
-			GameData.This.Room5Stars = i;
+			if(GameData.This.Room5Stars < starCount)
+			GameData.This.Room5Stars = starCount;
 		}
 	}
 

@@ -24,35 +24,35 @@ public class Room_UI : MonoBehaviour
 
     private void _Init()
     {
-        int starCounTemp = 0;
+        int starCount = 0;
         
         switch ( roomNumber )
         {
             case 0:
-                starCounTemp = GameData.This.Room0Stars;
+                starCount = GameData.This.Room0Stars;
                 // This setting for room 0 is overwritten below by the lock check.
                 buttonSelectRoom.interactable = true;
             break;
             
             case 1:
-                starCounTemp = GameData.This.Room1Stars;
+                starCount = GameData.This.Room1Stars;
             break;
             
             case 2:
-                starCounTemp = GameData.This.Room2Stars;
+                starCount = GameData.This.Room2Stars;
             break;
             
             case 3:
-                starCounTemp = GameData.This.Room3Stars;
+                starCount = GameData.This.Room3Stars;
             break;
             
             case 4:
-                starCounTemp = GameData.This.Room4Stars;
+                starCount = GameData.This.Room4Stars;
             break;
             
             
             case 5:
-                starCounTemp = GameData.This.Room5Stars;
+                starCount = GameData.This.Room5Stars;
             break;
             
             
@@ -65,7 +65,7 @@ public class Room_UI : MonoBehaviour
         lockImage.SetActive(!isAvailable);
         buttonSelectRoom.interactable = isAvailable;
         
-        _SetStars(starCounTemp);
+        _SetStars(starCount);
     }
 
     /// <summary>
