@@ -11,7 +11,7 @@ public class UserInterface_Room1 : UserInterface
 	protected override void _Init()
 	{
 		_ninjaMovementScript =	FindObjectOfType<NinjaMovementScript>();
-		_room = FindObjectOfType<Room>() as Room;
+		_room = FindObjectOfType<Room>();
 	}
 
 	protected override void _Localize()
