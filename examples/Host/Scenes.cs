@@ -100,7 +100,7 @@ public static class Scenes
 		entry.userInterface_Entry = ui;
 
 		ui.rooms = new GameObject[6];
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < ui.rooms.Length; i++)
 		{
 			Room_UI room = Make<Room_UI>("Panel Room " + i, canvas, false);
 			room.roomNumber = i;
@@ -203,12 +203,12 @@ public static class Scenes
 		ButtonSkillJump skillJump = MakeButton("Button Skill Jump", controls).gameObject.AddComponent<ButtonSkillJump>();
 		skillJump.GetComponent<Button>().onClick.AddListener(skillJump.OnClick);
 		skillJump.leadTimeSec = 5;
-		skillJump.buttonSkillJumpBlock = MakeSkillBlock("Block Skill Jump", skillJump.gameObject, 5);
+		skillJump.buttonSkillJumpBlock = MakeSkillBlock("Block Skill Jump", skillJump.gameObject, skillJump.leadTimeSec);
 		room.buttonSkillJump = skillJump.gameObject;
 		ButtonSkillInvisible skillInvisible = MakeButton("Button Skill Invisible", controls).gameObject.AddComponent<ButtonSkillInvisible>();
 		skillInvisible.GetComponent<Button>().onClick.AddListener(skillInvisible.OnClick);
 		skillInvisible.leadTimeSec = 5;
-		skillInvisible.buttonSkillInvisibleBlock = MakeSkillBlock("Block Skill Invisible", skillInvisible.gameObject, 5);
+		skillInvisible.buttonSkillInvisibleBlock = MakeSkillBlock("Block Skill Invisible", skillInvisible.gameObject, skillInvisible.leadTimeSec);
 		room.buttonSkillInvisible = skillInvisible.gameObject;
 
 		UserInterface_Room1 ui = Make<UserInterface_Room1>("UI");
