@@ -894,7 +894,11 @@ public class ServerConnector : MonoBehaviour
 		}
 	}
 
-	private void _PostRequest_End_GetConnectionKey(IAsyncResult result)
+	/// <summary>
+	/// Ends the request passed as the async state and reads its answer, disposing the response. On a
+	/// network error or failed status it runs onFailed and gives null; with no onFailed it throws.
+	/// </summary>
+	private string _EndRequest(IAsyncResult result, Action onFailed)
 	{
 		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
 
@@ -902,279 +906,95 @@ public class ServerConnector : MonoBehaviour
 		{
 			httpWebRequest.EndGetResponse(result);
 		}
-		catch (WebException)
+		catch (WebException) when (onFailed != null)
 		{
-			_FailedGetConnectionKey();
-			return;
+			onFailed();
+			return null;
 		}
 
 		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
 		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
 		{
-			_connectionKey = stream.ReadToEnd();
+			return stream.ReadToEnd();
 		}
+	}
 
-		_CompleteGetConnectionKey();
+	private void _PostRequest_End_GetConnectionKey(IAsyncResult result)
+	{
+		_connectionKey = _EndRequest(result, _FailedGetConnectionKey);
+		if (_connectionKey != null) _CompleteGetConnectionKey();
 	}
 
 	private void _PostRequest_End_GetSessionKey(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			_FailedGetSessionKey();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_sessionKey = stream.ReadToEnd();
-		}
-
-		_CompleteGetSessionKey();
+		_sessionKey = _EndRequest(result, _FailedGetSessionKey);
+		if (_sessionKey != null) _CompleteGetSessionKey();
 	}
 
 	private void _PostRequest_End_DailyUpdate(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			_FailedDailyUpdate();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_dailyUpdateResult = stream.ReadToEnd();
-		}
-
-		_CompleteDailyUpdate();
+		_dailyUpdateResult = _EndRequest(result, _FailedDailyUpdate);
+		if (_dailyUpdateResult != null) _CompleteDailyUpdate();
 	}
 
 	private void _PostRequest_End_GetPlayerData(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			_FailedGetPlayerData();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_playerDataString = stream.ReadToEnd();
-		}
-
-		_CompleteGetPlayerData();
+		_playerDataString = _EndRequest(result, _FailedGetPlayerData);
+		if (_playerDataString != null) _CompleteGetPlayerData();
 	}
 
 	private void _PostRequest_End_MinuteNotify(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			_FailedMinuteNotify();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_timeString = stream.ReadToEnd();
-		}
-
-		_CompleteMinuteNotify();
+		_timeString = _EndRequest(result, _FailedMinuteNotify);
+		if (_timeString != null) _CompleteMinuteNotify();
 	}
 
 	private void _PostRequest_End_WatchVideo(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			Entry.This.userInterface_Entry.API_WatchVideoFaild();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_watchVideoResult = stream.ReadToEnd();
-		}
-
-		_CompleteWatchVideo();
+		_watchVideoResult = _EndRequest(result, Entry.This.userInterface_Entry.API_WatchVideoFaild);
+		if (_watchVideoResult != null) _CompleteWatchVideo();
 	}
 
 	private void _PostRequest_End_WatchVideoDaily(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			Entry.This.userInterface_Entry.API_WatchVideoDailyFaild();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_watchVideoDailyResult = stream.ReadToEnd();
-		}
-
-		_CompleteWatchVideoDaily();
+		_watchVideoDailyResult = _EndRequest(result, Entry.This.userInterface_Entry.API_WatchVideoDailyFaild);
+		if (_watchVideoDailyResult != null) _CompleteWatchVideoDaily();
 	}
 
 	private void _PostRequest_End_RedCoinsDaily(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			Entry.This.userInterface_Entry.API_RedCoinsDailyFaild();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_redCoinsDailyResult = stream.ReadToEnd();
-		}
-
-		_CompleteRedCoinsDaily();
+		_redCoinsDailyResult = _EndRequest(result, Entry.This.userInterface_Entry.API_RedCoinsDailyFaild);
+		if (_redCoinsDailyResult != null) _CompleteRedCoinsDaily();
 	}
 
 	private void _PostRequest_End_GetLevelAward(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			_FailedGetLevelAward();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_getLevelAwardResult = stream.ReadToEnd();
-		}
-
-		_CompleteGetLevelAward();
+		_getLevelAwardResult = _EndRequest(result, _FailedGetLevelAward);
+		if (_getLevelAwardResult != null) _CompleteGetLevelAward();
 	}
 
 	private void _PostRequest_End_DoubleLevelAward(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			_FailedDoubleLevelAward();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_doubleLevelAwardResult = stream.ReadToEnd();
-		}
-
-		_CompleteDoubleLevelAward();
+		_doubleLevelAwardResult = _EndRequest(result, _FailedDoubleLevelAward);
+		if (_doubleLevelAwardResult != null) _CompleteDoubleLevelAward();
 	}
 
 	private void _PostRequest_End_ActivateJump(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		httpWebRequest.EndGetResponse(result);
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_activateJumpResult = stream.ReadToEnd();
-		}
-
-		_CompleteActivateJump();
+		_activateJumpResult = _EndRequest(result, null);
+		if (_activateJumpResult != null) _CompleteActivateJump();
 	}
 
 	private void _PostRequest_End_ActivateInvisible(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		httpWebRequest.EndGetResponse(result);
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_activateInvisibleResult = stream.ReadToEnd();
-		}
-
-		_CompleteActivateInvisible();
+		_activateInvisibleResult = _EndRequest(result, null);
+		if (_activateInvisibleResult != null) _CompleteActivateInvisible();
 	}
 
 	private void _PostRequest_End_Iap(IAsyncResult result)
 	{
-		HttpWebRequest httpWebRequest = (HttpWebRequest)result.AsyncState;
-
-		try
-		{
-			httpWebRequest.EndGetResponse(result);
-		}
-		catch (WebException)
-		{
-			Entry.This.userInterface_Entry.API_IapFailed();
-			return;
-		}
-
-		using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
-		using (StreamReader stream = new StreamReader(httpWebResponse.GetResponseStream()))
-		{
-			_iapResult = stream.ReadToEnd();
-		}
-
-		_CompleteIap();
+		_iapResult = _EndRequest(result, Entry.This.userInterface_Entry.API_IapFailed);
+		if (_iapResult != null) _CompleteIap();
 	}
 
 	public void API_WatchVideo()
